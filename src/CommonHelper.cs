@@ -70,8 +70,6 @@ namespace SelfTrackingEntityGenerator.EFExtension
             char[] value = searchString.ToCharArray();
             long StartPos = -1;
             long EndPos = 0;
-            // history of last char which matches starting char
-            long backtrackStartPos = -1;
             long originalPos = fs.Position;
             int b;
 
@@ -79,12 +77,6 @@ namespace SelfTrackingEntityGenerator.EFExtension
             {
                 if (b == value[EndPos])
                 {
-                    // Remembers the first later byte that equals the first search char, so a
-                    // partial match can restart there after a mismatch.
-                    if (backtrackStartPos == -1 && EndPos > 0 && b == value[0])
-                    {
-                        backtrackStartPos = fs.Position;
-                    }
                     if (EndPos + 1 == value.Length)
                     {
                         // ReadByte has already moved past the match, so stepping back by the
@@ -96,12 +88,12 @@ namespace SelfTrackingEntityGenerator.EFExtension
                     else
                         EndPos++;
                 }
-                else if (backtrackStartPos > -1)
+                else if (EndPos > 0)
                 {
-                    // Resumes just after the remembered start byte with one char already matched.
-                    fs.Position = backtrackStartPos + 1;
-                    EndPos = 1;
-                    backtrackStartPos = -1;
+                    // Resumes one byte after the start of the failed partial match, so a match
+                    // that begins inside it is still found.
+                    fs.Position -= EndPos;
+                    EndPos = 0;
                 }
                 else
                 {

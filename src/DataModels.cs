@@ -18,3 +18,22 @@ namespace SelfTrackingEntityGenerator.EFExtension
         public EnvDTE.ProjectItem ProjectItem;
     }
 }
+namespace SelfTrackingEntityGenerator.EFExtension
+{
+    /// <summary>
+    /// The resource files found in the model project.
+    /// </summary>
+    public class ResourceInfo
+    {
+        public System.Collections.Generic.List<ResourceFileInfo> ResourceFileList = new System.Collections.Generic.List<ResourceFileInfo>();
+    }
+    /// <summary>
+    /// A resource file, the class generated for it and its string resource names.
+    /// </summary>
+    public class ResourceFileInfo
+    {
+        public string ResourceFileName;
+        public string ResourceClassName;
+        public System.Collections.Generic.List<string> ResourceNameList = new System.Collections.Generic.List<string>();
+    }
+}

@@ -120,8 +120,8 @@ namespace SelfTrackingEntityGenerator.EFExtension
         /// </summary>
         protected void Parse()
         {
-            // Set only when old-format display text is read, so that it is converted and stored in
-            // the current format.
+            // Set when old-format display text or validations are read, so that they are converted
+            // and stored in the current format.
             bool scan = false;
             _loading = true;
 
@@ -211,6 +211,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             {
                 foreach (var element in _modelElement.Elements(Constants.PemValidations))
                 {
+                    scan = true;
                     foreach (var childElement in element.Elements())
                     {
                         // Old-format validations have no custom-validation entry, so only range,
@@ -266,8 +267,6 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             // Loading ends before the write-back below, or _loading would suppress it.
             _loading = false;
-            // Only old display text sets scan, so old-format validations read with no old display
-            // element are not rewritten in the new format.
             if (scan) HandlePropertyChanged();
         }
         #endregion
