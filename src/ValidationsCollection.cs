@@ -5,6 +5,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
 using System.Globalization;
+using System.Linq;
 
 namespace SelfTrackingEntityGenerator.EFExtension
 {
@@ -257,25 +258,38 @@ namespace SelfTrackingEntityGenerator.EFExtension
     public class ValidationsCollectionEditor : CollectionEditor
     {
         /// <summary>
-        /// Null on the instance that the grid shares between properties; set on the one made for
+        /// The collection being edited. It is static because CollectionEditor may ask for the
+        /// new-item types from its own constructor, before a field of this class could be set.
+        /// </summary>
+        private static ValidationsCollection _editing;
+
+        /// <summary>
+        /// False on the instance that the grid shares between properties; true on the one made for
         /// each edit.
         /// </summary>
-        private readonly ValidationsCollection _collection;
+        private readonly bool _ownEdit;
 
         /// <summary>
         /// Maps each copy handed to the editor back to the rule it was made from.
         /// </summary>
         private readonly Dictionary<ValidationsBase, ValidationsBase> _originals = new Dictionary<ValidationsBase, ValidationsBase>();
 
+        /// <summary>
+        /// The rules as they were when the editor opened, each with a copy of its fields, for Cancel.
+        /// </summary>
+        private readonly List<KeyValuePair<ValidationsBase, ValidationsBase>> _saved = new List<KeyValuePair<ValidationsBase, ValidationsBase>>();
+
+        private ValidationsCollection _collection;
+
         public ValidationsCollectionEditor(Type type)
             : base(type)
         {
         }
 
-        private ValidationsCollectionEditor(ValidationsCollection collection)
-            : base(typeof(ValidationsCollection))
+        private ValidationsCollectionEditor(Type type, bool ownEdit)
+            : base(type)
         {
-            _collection = collection;
+            _ownEdit = ownEdit;
         }
 
         /// <summary>
@@ -285,9 +299,17 @@ namespace SelfTrackingEntityGenerator.EFExtension
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
             var collection = value as ValidationsCollection;
-            if (_collection == null && collection != null)
+            if (!_ownEdit && collection != null)
             {
-                return new ValidationsCollectionEditor(collection).EditValue(context, provider, value);
+                _editing = collection;
+                try
+                {
+                    return new ValidationsCollectionEditor(CollectionType, true).EditValue(context, provider, value);
+                }
+                finally
+                {
+                    _editing = null;
+                }
             }
             return base.EditValue(context, provider, value);
         }
@@ -299,7 +321,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
         protected override Type[] CreateNewItemTypes()
         {
-            return _collection != null ? _collection.GetValidationTypes() : base.CreateNewItemTypes();
+            return _editing != null ? _editing.GetValidationTypes() : base.CreateNewItemTypes();
         }
 
         protected override string GetDisplayText(object value)
@@ -314,15 +336,34 @@ namespace SelfTrackingEntityGenerator.EFExtension
             {
                 return base.GetItems(editValue);
             }
+            _collection = collection;
             _originals.Clear();
+            _saved.Clear();
             var items = new object[collection.Count];
             for (int index = 0; index < collection.Count; index++)
             {
                 ValidationsBase copy = collection[index].Clone();
                 _originals[copy] = collection[index];
+                _saved.Add(new KeyValuePair<ValidationsBase, ValidationsBase>(collection[index], collection[index].Clone()));
                 items[index] = copy;
             }
             return items;
+        }
+
+        /// <summary>
+        /// Puts the rules back as they were; some collection forms (Mono's) carry each edit back as
+        /// it is made, before OK or Cancel.
+        /// </summary>
+        protected override void CancelChanges()
+        {
+            if (_collection != null)
+            {
+                foreach (var pair in _saved)
+                {
+                    pair.Key.Update(pair.Value);
+                }
+                _collection.Replace(_saved.Select(n => n.Key));
+            }
         }
 
         protected override object SetItems(object editValue, object[] value)

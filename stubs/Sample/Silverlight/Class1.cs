@@ -1,0 +1,6 @@
+namespace Sample.Silverlight
+{
+    public class Class1
+    {
+    }
+}

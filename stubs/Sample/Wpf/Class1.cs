@@ -1,0 +1,6 @@
+namespace Sample.Wpf
+{
+    public class Class1
+    {
+    }
+}
