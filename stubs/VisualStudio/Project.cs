@@ -341,9 +341,14 @@ namespace EntityDesignerHost
             get { return IsFolder ? FolderKind : FileKind; }
         }
 
+        /// <summary>
+        /// On Windows every path shares its drive with the project's folder. Here a linked file
+        /// outside that folder would share nothing with it, so a link gives its place in the
+        /// project instead.
+        /// </summary>
         public string get_FileNames(short index)
         {
-            return FullPath;
+            return IsLink ? Collection.FolderFullPath + Name : FullPath;
         }
 
         public ProjectItems ProjectItems
