@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
-using System.Globalization;
 using System.Linq;
 
 namespace SelfTrackingEntityGenerator.EFExtension
@@ -145,26 +144,11 @@ namespace SelfTrackingEntityGenerator.EFExtension
     }
 
     /// <summary>
-    /// Shows the collection as one expandable row per rule: the rule's text as its value, its
-    /// description as the row's description.
+    /// Shows the collection, with an empty summary line like the display group, as one expandable
+    /// row per rule: the rule's text as its value, its description as the row's description.
     /// </summary>
-    public class ValidationsCollectionConverter : TypeConverter
+    public class ValidationsCollectionConverter : SteDisplayConverter
     {
-        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-        {
-            if (destinationType == typeof(string))
-            {
-                return string.Empty;
-            }
-
-            return base.ConvertTo(context, culture, value, destinationType);
-        }
-
-        public override bool GetPropertiesSupported(ITypeDescriptorContext context)
-        {
-            return true;
-        }
-
         public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
         {
             var properties = new PropertyDescriptorCollection(null);

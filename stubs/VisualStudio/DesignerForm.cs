@@ -35,16 +35,6 @@ namespace EntityDesignerHost
             _selection.SelectedIndexChanged += OnSelectionChanged;
         }
 
-        public ListBox Selection
-        {
-            get { return _selection; }
-        }
-
-        public PropertyGrid Properties
-        {
-            get { return _properties; }
-        }
-
         private void OnSelectionChanged(object sender, EventArgs e)
         {
             foreach (IDisposable disposable in _shown.OfType<IDisposable>())

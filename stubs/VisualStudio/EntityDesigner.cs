@@ -167,11 +167,6 @@ namespace EntityDesignerHost
                     string value = attribute.Value;
                     _undo.Add(() => attribute.Value = value);
                 }
-                else if (e.ObjectChange == XObjectChange.Value && sender is XText)
-                {
-                    string value = ((XText)sender).Value;
-                    _undo.Add(() => ((XText)sender).Value = value);
-                }
             }
 
             private void OnChanged(object sender, XObjectChangeEventArgs e)

@@ -55,7 +55,6 @@ namespace EntityDesignerHost
     public class VsSolution : Automation
     {
         public readonly VsDte Dte;
-        public readonly string FullName;
         public readonly List<VsProject> ProjectList = new List<VsProject>();
 
         /// <summary>
@@ -64,10 +63,9 @@ namespace EntityDesignerHost
         public VsSolution(VsDte dte, string solutionPath)
         {
             Dte = dte;
-            FullName = Path.GetFullPath(solutionPath);
-            string folder = Path.GetDirectoryName(FullName);
+            string folder = Path.GetDirectoryName(Path.GetFullPath(solutionPath));
             var projectLine = new Regex("^Project\\(\"[^\"]*\"\\)\\s*=\\s*\"([^\"]*)\",\\s*\"([^\"]*\\.csproj)\"");
-            foreach (string line in File.ReadAllLines(FullName))
+            foreach (string line in File.ReadAllLines(solutionPath))
             {
                 Match match = projectLine.Match(line);
                 if (match.Success)
