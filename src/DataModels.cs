@@ -17,9 +17,6 @@ namespace SelfTrackingEntityGenerator.EFExtension
         public string Name;
         public EnvDTE.ProjectItem ProjectItem;
     }
-}
-namespace SelfTrackingEntityGenerator.EFExtension
-{
     /// <summary>
     /// The resource files found in the model project.
     /// </summary>
