@@ -57,7 +57,8 @@ namespace EntityDesignerHost
                 }
                 else if (dependentUpon != null)
                 {
-                    folder.Find(dependentUpon).Children.Attach(new VsProjectItem(folder.Find(dependentUpon).Children, segments.Last(), false, element));
+                    VsProjectItems dependents = folder.Find(dependentUpon).Children;
+                    dependents.Attach(new VsProjectItem(dependents, segments.Last(), false, element));
                 }
                 else
                 {
