@@ -1,6 +1,7 @@
 namespace SelfTrackingEntityGenerator.EFExtension
 {
     using System;
+    using System.Globalization;
     using System.Xml.Linq;
 
 
@@ -146,9 +147,9 @@ namespace SelfTrackingEntityGenerator.EFExtension
             var attribute = element.Attribute(Constants.SteMinimumValue);
             if (attribute != null)
             {
-                // decimal.TryParse uses the current culture, so "10.5" read on a comma-decimal
-                // machine can fail or give 105.
-                if (decimal.TryParse(attribute.Value, out value))
+                // Read in the invariant culture that ToXElement writes, so "10.5" stays 10.5 on a
+                // comma-decimal machine.
+                if (decimal.TryParse(attribute.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out value))
                 {
                     range._minimumValue = value;
                 }
@@ -162,7 +163,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             if (attribute != null)
             {
-                if (decimal.TryParse(attribute.Value, out value))
+                if (decimal.TryParse(attribute.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out value))
                 {
                     range._maximumValue = value;
                 }
@@ -191,7 +192,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             var attribute = element.Attribute(Constants.PemMinimumValue);
             if (attribute != null)
             {
-                if (decimal.TryParse(attribute.Value, out value))
+                if (decimal.TryParse(attribute.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out value))
                 {
                     range._minimumValue = value;
                 }
@@ -204,7 +205,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             if (attribute != null)
             {
-                if (decimal.TryParse(attribute.Value, out value))
+                if (decimal.TryParse(attribute.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out value))
                 {
                     range._maximumValue = value;
                 }

@@ -1,6 +1,7 @@
 namespace SelfTrackingEntityGenerator.EFExtension
 {
     using System;
+    using System.Globalization;
     using System.Xml.Linq;
 
 
@@ -146,9 +147,9 @@ namespace SelfTrackingEntityGenerator.EFExtension
             var attribute = element.Attribute(Constants.SteMinimumValue);
             if (attribute != null)
             {
-                // double.TryParse uses the current culture, so a value written as "1.5" can fail
-                // or be misread under a comma-decimal culture.
-                if (double.TryParse(attribute.Value, out value))
+                // Read in the invariant culture that ToXElement writes, so "1.5" is not misread
+                // under a comma-decimal culture.
+                if (double.TryParse(attribute.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                 {
                     range._minimumValue = value;
                 }
@@ -162,7 +163,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             if (attribute != null)
             {
-                if (double.TryParse(attribute.Value, out value))
+                if (double.TryParse(attribute.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                 {
                     range._maximumValue = value;
                 }
@@ -190,7 +191,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             var attribute = element.Attribute(Constants.PemMinimumValue);
             if (attribute != null)
             {
-                if (double.TryParse(attribute.Value, out value))
+                if (double.TryParse(attribute.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                 {
                     range._minimumValue = value;
                 }
@@ -203,7 +204,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             if (attribute != null)
             {
-                if (double.TryParse(attribute.Value, out value))
+                if (double.TryParse(attribute.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
                 {
                     range._maximumValue = value;
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace SelfTrackingEntityGenerator.EFExtension
@@ -45,8 +46,8 @@ namespace SelfTrackingEntityGenerator.EFExtension
         }
 
         /// <summary>
-        /// The floats are written through XAttribute, and float.TryParse on load uses the current
-        /// culture, so the two formats can differ between machines.
+        /// The floats are written through XAttribute in the invariant culture, which is also the
+        /// culture they are read back in.
         /// </summary>
         public override XElement ToXElement()
         {
@@ -93,7 +94,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             XAttribute att = element.Attribute(Constants.SteMinimumValue);
             if (att != null)
             {
-                if (float.TryParse(att.Value, out temp))
+                if (float.TryParse(att.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp))
                 {
                     result._minimumValue = temp;
                 }
@@ -105,7 +106,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             att = element.Attribute(Constants.SteMaximumValue);
             if (att != null)
             {
-                if (float.TryParse(att.Value, out temp))
+                if (float.TryParse(att.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp))
                 {
                     result._maximumValue = temp;
                 }
@@ -129,7 +130,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             XAttribute att = element.Attribute(Constants.PemMinimumValue);
             if (att != null)
             {
-                if (float.TryParse(att.Value, out temp))
+                if (float.TryParse(att.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp))
                 {
                     result._minimumValue = temp;
                 }
@@ -141,7 +142,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             att = element.Attribute(Constants.PemMaximumValue);
             if (att != null)
             {
-                if (float.TryParse(att.Value, out temp))
+                if (float.TryParse(att.Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out temp))
                 {
                     result._maximumValue = temp;
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Xml;
 using System.Xml.Linq;
 
 namespace SelfTrackingEntityGenerator.EFExtension
@@ -46,8 +47,8 @@ namespace SelfTrackingEntityGenerator.EFExtension
         }
 
         /// <summary>
-        /// TimeSpan values go out through XAttribute's string form and come back through
-        /// TimeSpan.TryParse.
+        /// TimeSpan values go out through XAttribute as ISO 8601 durations, such as "PT1H30M", and
+        /// come back through TryParseDuration.
         /// </summary>
         public override XElement ToXElement()
         {
@@ -94,7 +95,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             XAttribute att = element.Attribute(Constants.SteMinimumValue);
             if (att != null)
             {
-                if (TimeSpan.TryParse(att.Value, out temp))
+                if (TryParseDuration(att.Value, out temp))
                 {
                     result._minimumValue = temp;
                 }
@@ -106,7 +107,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             att = element.Attribute(Constants.SteMaximumValue);
             if (att != null)
             {
-                if (TimeSpan.TryParse(att.Value, out temp))
+                if (TryParseDuration(att.Value, out temp))
                 {
                     result._maximumValue = temp;
                 }
@@ -153,6 +154,23 @@ namespace SelfTrackingEntityGenerator.EFExtension
             }
             ParsePemXElement(element, result);
             return result;
+        }
+
+        /// <summary>
+        /// Reads the ISO 8601 duration that ToXElement writes; unreadable text gives false.
+        /// </summary>
+        private static bool TryParseDuration(string text, out TimeSpan value)
+        {
+            try
+            {
+                value = XmlConvert.ToTimeSpan(text);
+                return true;
+            }
+            catch (SystemException)
+            {
+                value = TimeSpan.Zero;
+                return false;
+            }
         }
 
         public override string ToString()

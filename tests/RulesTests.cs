@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Xml.Linq;
 using Xunit;
 
@@ -9,6 +11,7 @@ namespace SelfTrackingEntityGenerator.EFExtension.Tests
     public class RulesTests
     {
         private static readonly XNamespace Ste = "http://selftrackingentity.codeplex.com/EFExtension/2012/05";
+        private static readonly XNamespace Pem = "http://schemas.microsoft.com/PEM/2009/01";
 
         [Fact]
         public void RangeKeepsTheDefaultForAMissingBoundAndReadsAnUnreadableOneAsZero()
@@ -17,6 +20,31 @@ namespace SelfTrackingEntityGenerator.EFExtension.Tests
             Assert.Equal(0, range.MinimumValue);
             Assert.Equal(10, range.MaximumValue);
             Assert.Null(RangeInt32.ParseXElement(new XElement(Ste + "Required")));
+        }
+
+        [Fact]
+        public void RangeBoundsReadBackAsWrittenOnACommaDecimalMachine()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                XElement pem = new XElement(Pem + "Range", new XAttribute("MinimumValue", "0.5"), new XAttribute("MaximumValue", "10.5"));
+                Assert.Equal(10.5m, RangeDecimal.ParseXElement(new RangeDecimal { MaximumValue = 10.5m }.ToXElement()).MaximumValue);
+                Assert.Equal(10.5d, RangeDouble.ParseXElement(new RangeDouble { MaximumValue = 10.5d }.ToXElement()).MaximumValue);
+                Assert.Equal(10.5f, RangeSingle.ParseXElement(new RangeSingle { MaximumValue = 10.5f }.ToXElement()).MaximumValue);
+                Assert.Equal(0.5d, RangeDouble.ParsePemXElement(pem).MinimumValue);
+                Assert.Equal(10.5m, RangeDecimal.ParsePemXElement(pem).MaximumValue);
+                Assert.Equal(10.5f, RangeSingle.ParsePemXElement(pem).MaximumValue);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            RangeTimeSpan time = RangeTimeSpan.ParseXElement(new RangeTimeSpan { MinimumValue = TimeSpan.FromHours(1), MaximumValue = TimeSpan.FromMinutes(150) }.ToXElement());
+            Assert.Equal(TimeSpan.FromHours(1), time.MinimumValue);
+            Assert.Equal(TimeSpan.FromMinutes(150), time.MaximumValue);
         }
 
         [Fact]
