@@ -28,7 +28,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
         /// Get/Set the MaximumValue.
         /// </summary>
         /// <value>The Maximum value.</value>
-        [System.ComponentModel.DefaultValue(10)]
+        [System.ComponentModel.DefaultValue(typeof(decimal), "10")]
         [System.ComponentModel.DisplayName("Maximum Value")]
         [System.ComponentModel.Description("Maximum value for the item being validated")]
         [System.ComponentModel.Category("Self Tracking Entity")]
@@ -52,7 +52,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
         /// Get/Set the MinimumValue.
         /// </summary>
         /// <value>The Minimum value.</value>
-        [System.ComponentModel.DefaultValue(0)]
+        [System.ComponentModel.DefaultValue(typeof(decimal), "0")]
         [System.ComponentModel.DisplayName("Minimum Value")]
         [System.ComponentModel.Category("Self Tracking Entity")]
         [System.ComponentModel.NotifyParentProperty(true)]

@@ -26,7 +26,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
         /// Get/Set the MaximumValue.
         /// </summary>
         /// <value>The Maximum value.</value>
-        [System.ComponentModel.DefaultValue(10)]
+        [System.ComponentModel.DefaultValue((short)10)]
         [System.ComponentModel.DisplayName("Maximum Value")]
         [System.ComponentModel.Description("Maximum value for the item being validated")]
         [System.ComponentModel.Category("Self Tracking Entity")]
@@ -50,7 +50,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
         /// Get/Set the MinimumValue.
         /// </summary>
         /// <value>The Minimum value.</value>
-        [System.ComponentModel.DefaultValue(0)]
+        [System.ComponentModel.DefaultValue((short)0)]
         [System.ComponentModel.DisplayName("Minimum Value")]
         [System.ComponentModel.Category("Self Tracking Entity")]
         [System.ComponentModel.NotifyParentProperty(true)]

@@ -10,7 +10,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
     public class RangeInt64 : ValidationsBase
     {
         [ReadOnly(false), Category("Self Tracking Entity"), DisplayName("Maximum Value"),
-         DefaultValue(10), NotifyParentProperty(true), Description("Maximum value for the item being validated")]
+         DefaultValue(10L), NotifyParentProperty(true), Description("Maximum value for the item being validated")]
         public long MaximumValue
         {
             get { return _maximumValue; }
@@ -22,7 +22,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
         }
 
         [ReadOnly(false), Category("Self Tracking Entity"), DisplayName("Minimum Value"),
-         DefaultValue(0), NotifyParentProperty(true), Description("Minimum value for the item being validated")]
+         DefaultValue(0L), NotifyParentProperty(true), Description("Minimum value for the item being validated")]
         public long MinimumValue
         {
             get { return _minimumValue; }

@@ -11,7 +11,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
     public class RangeSingle : ValidationsBase
     {
         [ReadOnly(false), Category("Self Tracking Entity"), DisplayName("Maximum Value"),
-         DefaultValue(10), NotifyParentProperty(true), Description("Maximum value for the item being validated")]
+         DefaultValue(10f), NotifyParentProperty(true), Description("Maximum value for the item being validated")]
         public float MaximumValue
         {
             get { return _maximumValue; }
@@ -23,7 +23,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
         }
 
         [ReadOnly(false), Category("Self Tracking Entity"), DisplayName("Minimum Value"),
-         DefaultValue(0), NotifyParentProperty(true), Description("Minimum value for the item being validated")]
+         DefaultValue(0f), NotifyParentProperty(true), Description("Minimum value for the item being validated")]
         public float MinimumValue
         {
             get { return _minimumValue; }
