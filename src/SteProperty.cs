@@ -141,10 +141,10 @@ namespace SelfTrackingEntityGenerator.EFExtension
         /// <summary>
         /// Makes Name and Description read-only whenever a resource type is set, because the values
         /// then come from the resource. The private field of the ReadOnlyAttribute is changed by
-        /// reflection, and since TypeDescriptor caches that attribute per type, the change reaches
-        /// every SteDisplay instance, not just this one.
+        /// reflection, and since TypeDescriptor caches that attribute per type, SteDisplayConverter
+        /// calls this again for each object it lists, so the grid shows that object's own state.
         /// </summary>
-        private void UpdateReadOnlyAttribute()
+        internal void UpdateReadOnlyAttribute()
         {
             PropertyDescriptor descriptor = TypeDescriptor.GetProperties(GetType())["Name"];
             var readOnlyAttribute = (ReadOnlyAttribute) descriptor.Attributes[typeof (ReadOnlyAttribute)];
@@ -183,6 +183,8 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
         public override PropertyDescriptorCollection GetProperties(ITypeDescriptorContext context, object value, Attribute[] attributes)
         {
+            var display = value as SteDisplay;
+            if (display != null) display.UpdateReadOnlyAttribute();
             // Resource type comes first, because setting it decides whether the two fields after
             // it can be edited.
             return TypeDescriptor.GetProperties(typeof (SteDisplay), attributes).Sort(new[] {"ResourceType", "Name", "Description"});
