@@ -1044,8 +1044,8 @@ namespace SelfTrackingEntityGenerator.EFExtension
                                 projectTypeGuids = tempGuid.ToString().ToUpperInvariant();
                                 using (System.IO.FileStream fs = System.IO.File.OpenRead(pFileFullPath))
                                 {
-                                    // The stream is not rewound between searches, so each later
-                                    // search starts where the previous one stopped.
+                                    // Seek puts the stream back after a miss, so each later
+                                    // search starts from the beginning of the file again.
                                     if (CommonHelper.Seek(fs, Constants.VsSilverlight.ToUpperInvariant()) != -1 || CommonHelper.Seek(fs, Constants.VsSilverlight.ToLowerInvariant()) != -1)
                                     {
                                         // Puts the flavour GUID first, e.g. "{SL};{BASE}", so the

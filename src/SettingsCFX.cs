@@ -474,7 +474,10 @@ namespace SelfTrackingEntityGenerator.EFExtension
                     form = new NoModelClassForm();
                 }
 
-                if (edSvc.ShowDialog(form) == DialogResult.OK)
+                DialogResult result = edSvc.ShowDialog(form);
+                // The new values are in Settings.SettingsInfo, so the form can be released now.
+                form.Dispose();
+                if (result == DialogResult.OK)
                 {
                     // Excludes the NoModelClassForm case, where OK carries no new settings.
                     if (form is SteSettingsEditorForm)

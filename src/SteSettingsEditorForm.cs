@@ -1406,12 +1406,12 @@ namespace SelfTrackingEntityGenerator.EFExtension
             else
             {
                 checkBoxValidationFilesFolder.Enabled = true;
-                // Folder combo boxes are enabled only when their feature check box is ticked. The
-                // check boxes themselves are always enabled here.
+                // Folder combo boxes and the resource namespace are enabled only when their feature
+                // check box is ticked. The check boxes themselves are always enabled here.
                 comboBoxValidationFilesFolder.Enabled = SettingsInfo.ValidationFilesFolderEnabled;
                 checkBoxResourceFilesFolder.Enabled = true;
                 comboBoxResourceFilesFolder.Enabled = SettingsInfo.ResourceFilesFolderEnabled;
-                textBoxResourceNamespace.Enabled = true;
+                textBoxResourceNamespace.Enabled = SettingsInfo.ResourceFilesFolderEnabled;
                 if (SettingsInfo.EditorOption == SteSettingsEditorEnum.WPF
                     || SettingsInfo.EditorOption == SteSettingsEditorEnum.Both)
                 {
