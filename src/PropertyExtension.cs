@@ -140,7 +140,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
                 {
                     // The old display element is mapped into the same SteDisplay object that
                     // current-format elements fill.
-                    _steDisplay.ParsePemxElement(element);
+                    _steDisplay.ParsePemXElement(element);
                     scan = true;
                 }
             }

@@ -374,10 +374,9 @@ namespace SelfTrackingEntityGenerator.EFExtension
                 foreach (string fileFullPath in Enumerable.Where(Enumerable.Cast<ProjectItem>(sourceT4TemplateFile.ProjectItems), item => item.Name.ToUpper().EndsWith(".CS"))
                                                           .Select(projectItem => projectItem.Properties.Item("FullPath").Value.ToString()))
                 {
-                    var fileFullPathExists = Enumerable.Cast<ProjectItem>(targetT4TemplateFile.ProjectItems)
-                                                       .All(item => item.Properties.Item("FullPath").Value.ToString() != fileFullPath);
-                    // Despite its name, this flag is true when no item with the path exists yet.
-                    if (fileFullPathExists)
+                    var fileFullPathMissing = Enumerable.Cast<ProjectItem>(targetT4TemplateFile.ProjectItems)
+                                                        .All(item => item.Properties.Item("FullPath").Value.ToString() != fileFullPath);
+                    if (fileFullPathMissing)
                     {
                         targetT4TemplateFile.ProjectItems.AddFromFile(fileFullPath);
                     }
@@ -427,9 +426,9 @@ namespace SelfTrackingEntityGenerator.EFExtension
                 {
                     string fileFullPath = item.Properties.Item("FullPath").Value.ToString();
 
-                    var fileFullPathExists = Enumerable.Cast<ProjectItem>(targetFolder.ProjectItems)
-                                                       .All(item1 => item1.Properties.Item("FullPath").Value.ToString() != fileFullPath);
-                    if (fileFullPathExists)
+                    var fileFullPathMissing = Enumerable.Cast<ProjectItem>(targetFolder.ProjectItems)
+                                                        .All(item1 => item1.Properties.Item("FullPath").Value.ToString() != fileFullPath);
+                    if (fileFullPathMissing)
                     {
                         targetFolder.ProjectItems.AddFromFile(fileFullPath);
                     }
@@ -593,12 +592,12 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             try
             {
-                VSProjectItem vw_item = item.Object as VSProjectItem;
+                VSProjectItem vsProjectItem = item.Object as VSProjectItem;
                 // Only items from VSLangProj projects expose RunCustomTool; for other items an
                 // error message is returned instead.
-                if (vw_item != null)
+                if (vsProjectItem != null)
                 {
-                    vw_item.RunCustomTool();
+                    vsProjectItem.RunCustomTool();
                 }
                 else
                 {

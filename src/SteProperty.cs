@@ -103,7 +103,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
         /// <summary>
         /// The Pem display element has no resource type, so Name and Description stay editable.
         /// </summary>
-        public void ParsePemxElement(XElement element)
+        public void ParsePemXElement(XElement element)
         {
             if (element.Name == Constants.PemDisplay)
             {
