@@ -29,7 +29,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             }
 
             Resource.ResourceInfo = new ResourceInfo();
-            Resource.PolulateResourceFileList(EnvDteCache.Dte);
+            Resource.PopulateResourceFileList(EnvDteCache.Dte);
 
             var listBox = new ListBox { BorderStyle = BorderStyle.None };
             listBox.Items.Add(string.Empty);

@@ -8,12 +8,12 @@ namespace SelfTrackingEntityGenerator.EFExtension
     public class Resource
     {
         /// <summary>
-        /// Shared static list; it must be assigned before PolulateResourceFileList runs, since
+        /// Shared static list; it must be assigned before PopulateResourceFileList runs, since
         /// FindResx adds to it.
         /// </summary>
         public static ResourceInfo ResourceInfo;
 
-        public static void PolulateResourceFileList(EnvDTE.DTE dte)
+        public static void PopulateResourceFileList(EnvDTE.DTE dte)
         {
             // Uses the project of the active document, so a document has to be open.
             Project project = dte.ActiveDocument.ProjectItem.ContainingProject;

@@ -25,13 +25,13 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             string path = dte.ActiveDocument.Path;
             string projectName = project.Name;
-            string defaultNamespae = project.Properties.Item("DefaultNamespace").Value.ToString();
+            string defaultNamespace = project.Properties.Item("DefaultNamespace").Value.ToString();
             string edmxFileName = dte.ActiveDocument.Name;
 
             // Returns true as soon as one matching template is found; FindSteClient fills
             // SettingsInfo as it matches.
             return Enumerable.Cast<ProjectItem>(project.ProjectItems)
-                             .Any(pItem => FindSteClient(pItem, path, projectName, defaultNamespae, edmxFileName));
+                             .Any(pItem => FindSteClient(pItem, path, projectName, defaultNamespace, edmxFileName));
         }
 
         // for VerifyGenerateSettings & SettingsControlHostContext...
@@ -864,7 +864,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
                             UpdateProjectListWPF(pItem);
                         }
                     }
-                    else if (IsCSharpWPFProjet(pj))
+                    else if (IsCSharpWPFProject(pj))
                     {
                         ProjectInfo item = new ProjectInfo { Name = pj.Name, Project = pj };
                         SettingsInfo.ProjectListWPF.Add(item);
@@ -890,8 +890,8 @@ namespace SelfTrackingEntityGenerator.EFExtension
             {
                 Project pj = (Project)(projectItem.Object);
                 ProjectInfo item = new ProjectInfo { Name = pj.Name, Project = pj };
-                // The model project itself is never listed, because IsCSharpWPFProjet excludes it.
-                if (IsCSharpWPFProjet(pj))
+                // The model project itself is never listed, because IsCSharpWPFProject excludes it.
+                if (IsCSharpWPFProject(pj))
                 {
                     SettingsInfo.ProjectListWPF.Add(item);
                 }
@@ -917,7 +917,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
                             UpdateProjectListSL(pItem);
                         }
                     }
-                    else if (IsCSharpSilverlightProjet(pj))
+                    else if (IsCSharpSilverlightProject(pj))
                     {
                         ProjectInfo item = new ProjectInfo { Name = pj.Name, Project = pj };
                         SettingsInfo.ProjectListSL.Add(item);
@@ -943,7 +943,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             {
                 Project project = (Project)(projectItem.Object);
                 ProjectInfo info = new ProjectInfo() { Name = project.Name, Project = project };
-                if (IsCSharpSilverlightProjet(project))
+                if (IsCSharpSilverlightProject(project))
                 {
                     SettingsInfo.ProjectListSL.Add(info);
                 }
@@ -971,7 +971,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             }
         }
 
-        private static bool IsCSharpWPFProjet(Project project)
+        private static bool IsCSharpWPFProject(Project project)
         {
             // The model project is excluded so that the files are never linked back into the
             // project that owns them.
@@ -990,7 +990,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
                    (counter == 2 && projectTypeGuids.IndexOf(Constants.VsWindowsCSharp, StringComparison.OrdinalIgnoreCase) >= 0 && projectTypeGuids.IndexOf(Constants.VsWpf, StringComparison.OrdinalIgnoreCase) >= 0);           // portable wpf project
         }
 
-        private static bool IsCSharpSilverlightProjet(Project project)
+        private static bool IsCSharpSilverlightProject(Project project)
         {
             if (project == SettingsInfo.ModelProject)
             {

@@ -683,7 +683,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             string errorMessage;
             // A namespace containing ".." would split into an empty element. It is rejected here
             // with the same message as the other namespace errors.
-            Regex csharpInvalidIndentifier = new Regex(@"\.\.");
+            Regex csharpInvalidIdentifier = new Regex(@"\.\.");
 
             if (SettingsInfo.ResourceFilesFolderEnabled)
             {
@@ -694,7 +694,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
                     return;
                 }
 
-                if (csharpInvalidIndentifier.IsMatch(SettingsInfo.ResourceNamespace))
+                if (csharpInvalidIdentifier.IsMatch(SettingsInfo.ResourceNamespace))
                 {
                     textBoxMessage.Text += "Error: resource namespace is invalid.";
                     buttonReset.Enabled = true;
