@@ -371,7 +371,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
                 targetT4TemplateFile = targetFolder.ProjectItems.AddFromFile(targetT4TemplateFullPath);
 
                 // add t4 file code files (partial class)
-                foreach (string fileFullPath in Enumerable.Where(Enumerable.Cast<ProjectItem>(sourceT4TemplateFile.ProjectItems), item => item.Name.ToUpper().EndsWith(".CS"))
+                foreach (string fileFullPath in Enumerable.Cast<ProjectItem>(sourceT4TemplateFile.ProjectItems).Where(item => item.Name.ToUpper().EndsWith(".CS"))
                                                           .Select(projectItem => projectItem.Properties.Item("FullPath").Value.ToString()))
                 {
                     var fileFullPathMissing = Enumerable.Cast<ProjectItem>(targetT4TemplateFile.ProjectItems)
@@ -422,7 +422,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             try
             {
-                foreach (ProjectItem item in Enumerable.Where(Enumerable.Cast<ProjectItem>(sourceFolder.ProjectItems), item => item.Name.ToUpper().EndsWith(".CS")))
+                foreach (ProjectItem item in Enumerable.Cast<ProjectItem>(sourceFolder.ProjectItems).Where(item => item.Name.ToUpper().EndsWith(".CS")))
                 {
                     string fileFullPath = item.Properties.Item("FullPath").Value.ToString();
 
@@ -449,7 +449,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             try
             {
-                foreach (ProjectItem item in Enumerable.Where(Enumerable.Cast<ProjectItem>(sourceFolder.ProjectItems), item => item.Name.ToUpper().EndsWith(".CS")))
+                foreach (ProjectItem item in Enumerable.Cast<ProjectItem>(sourceFolder.ProjectItems).Where(item => item.Name.ToUpper().EndsWith(".CS")))
                 {
                     string fileFullPath = item.Properties.Item("FullPath").Value.ToString();
 
@@ -477,7 +477,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             try
             {
-                foreach (ProjectItem item in Enumerable.Where(Enumerable.Cast<ProjectItem>(sourceFolder.ProjectItems), item => item.Name.ToUpper().EndsWith(".RESX")))
+                foreach (ProjectItem item in Enumerable.Cast<ProjectItem>(sourceFolder.ProjectItems).Where(item => item.Name.ToUpper().EndsWith(".RESX")))
                 {
                     string fileFullPath = item.Properties.Item("FullPath").Value.ToString();
 
@@ -530,7 +530,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
 
             try
             {
-                foreach (ProjectItem item in Enumerable.Where(Enumerable.Cast<ProjectItem>(sourceFolder.ProjectItems), item => item.Name.ToUpper().EndsWith(".RESX")))
+                foreach (ProjectItem item in Enumerable.Cast<ProjectItem>(sourceFolder.ProjectItems).Where(item => item.Name.ToUpper().EndsWith(".RESX")))
                 {
                     string fileFullPath = item.Properties.Item("FullPath").Value.ToString();
 
@@ -824,7 +824,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
         {
             // Folder names are stored relative to the project directory, so they are compared
             // through RelativePath; only physical-folder items match.
-            if (CommonHelper.RelativePath(absolutePath, item.get_FileNames((short)0)) == folderName && item.Kind == "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}")
+            if (CommonHelper.RelativePath(absolutePath, item.get_FileNames(0)) == folderName && item.Kind == "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}")
             {
                 folderItem = item;
                 return true;
@@ -961,7 +961,7 @@ namespace SelfTrackingEntityGenerator.EFExtension
             // items are searched as well because they can hold nested items.
             if (item.Kind == "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}")
             {
-                string name = CommonHelper.RelativePath(absolutePath, item.get_FileNames((short)0));
+                string name = CommonHelper.RelativePath(absolutePath, item.get_FileNames(0));
                 ProjectItemInfo info = new ProjectItemInfo() { Name = name, ProjectItem = item };
                 folderList.Add(info);
             }
